@@ -212,7 +212,7 @@ namespace ToolControlGUI.Reports
                 case ReportTypes.SubToolReport:
                 case ReportTypes.ActiveAssemblyReport:
                 case ReportTypes.ShowComponentConnection:
-                    return guiType == GuiTypes.FWC || localToolScopeIsOk; // Hack: If this is a FWC, some data is not copied to Vision, so always pass FWC requests to the Service.
+                    return guiType != GuiTypes.FWC && localToolScopeIsOk; // Hack: If this is a FWC, some data is not copied to Vision, so always pass FWC requests to the Service.
                 case ReportTypes.PartCatalog:
                 case ReportTypes.PrintComponentType:
                     return true;                

@@ -4,7 +4,6 @@ using ToolControlGUI.Shared;
 using ToolControlReports;
 using ToolControlSystem;
 using ToolControlSystem.Enums;
-using ToolControlSystem.OperationData;
 using ToolControlSystem.Wcf;
 
 namespace ToolControlGUI.Reports

@@ -1,0 +1,6 @@
+namespace ToolControlOperations
+{
+    public class ToolListStats
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ToolControlGUI.ToolCrib
+{
+    public class SessionToolChangeVM
+    {
+    }
+}
