@@ -1,5 +1,6 @@
 // Stand-in for the product's report engine, which would outgrow all its callers: one query over the
 // event history serves every report type, with the report's columns in its order.
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -34,7 +35,7 @@ namespace ToolControlReports
                 conn.Open();
                 return conn.ReadAll(
                     reader => Enumerable.Range(0, columns.Count)
-                        .Select(i => reader.IsDBNull(i) ? null : System.Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture))
+                        .Select(i => reader.IsDBNull(i) ? null : Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture))
                         .ToArray(),
                     sql,
                     request.CurrentLocationId);

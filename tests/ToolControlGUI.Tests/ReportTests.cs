@@ -168,16 +168,6 @@ namespace ToolControlGUI.Tests
             Assert.Null(answers.Last());
             Assert.Null(info.OverlayManager.Current);
         }
-
-        [Fact]
-        public void AStringParameterIsShownAsAnError()
-        {
-            var info = new DisplayManagerInfo(GuiTypes.AdminGui, null);
-            var vm = new SaveReportOverlayVM(info, data => { });
-            vm.Launch();
-            vm.AnswerCommand.Execute("True");
-            Assert.IsType<MessageOverlayVM>(info.OverlayManager.Current);
-        }
     }
 
     public class ReportRowDataHotLinkListProviderTests

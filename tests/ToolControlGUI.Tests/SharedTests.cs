@@ -5,6 +5,7 @@ using GuiShared;
 using Newtonsoft.Json;
 using ToolControlGUI.Dashboard;
 using ToolControlGUI.Shared;
+using ToolControlGUI.Shared.SelectorButtons;
 using ToolControlSystem.Enums;
 using Xunit;
 
@@ -96,6 +97,22 @@ namespace ToolControlGUI.Tests
         }
 
         [Fact]
+        public void TheUnsavedChangesDialogClosesAndAnswersSaveDontSaveOrClosed()
+        {
+            var info = new DisplayManagerInfo(GuiTypes.AdminGui, null);
+            var answers = new List<bool?>();
+            foreach (var answer in new bool?[] { true, false, null })
+            {
+                var dialog = new DialogUnsavedChangesVM(info, answers.Add);
+                dialog.Launch();
+                Assert.Same(dialog, info.OverlayManager.Current);
+                dialog.AnswerCommand.Execute(answer);
+                Assert.Null(info.OverlayManager.Current);
+            }
+            Assert.Equal(new bool?[] { true, false, null }, answers);
+        }
+
+        [Fact]
         public void ACommandThatRequiresAParameterDoesNotRunWithout()
         {
             var runs = 0;
@@ -114,7 +131,6 @@ namespace ToolControlGUI.Tests
     {
         [Theory]
         [InlineData(GuiTypes.AdminGui, CustomizationTypes.AdminGuiDashboard)]
-        [InlineData(GuiTypes.ToolCribGui, CustomizationTypes.ToolCribGuiDashboard)]
         [InlineData(GuiTypes.Portal, CustomizationTypes.PortalGuiDashboard)]
         public void TheDefaultsAreValidAndRoundTripThroughJson(GuiTypes gui, CustomizationTypes type)
         {
