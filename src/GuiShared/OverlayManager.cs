@@ -56,7 +56,8 @@ namespace GuiShared
             AbstractOverlayVM top;
             lock (mOverlays)
             {
-                top = mOverlays.LastOrDefault(o => o.Priority == mOverlays.Max(m => m.Priority));
+                var highest = mOverlays.Select(o => o.Priority).DefaultIfEmpty().Max();
+                top = mOverlays.LastOrDefault(o => o.Priority == highest);
                 if (top == Current)
                     return;
 
