@@ -83,14 +83,20 @@ namespace GuiShared.Events
 
         public void Publish(TPayload payload)
         {
-            List<(Action<TPayload> Action, ThreadOption ThreadOption)> handlers;
+            var handlers = new List<(Action<TPayload> Action, ThreadOption ThreadOption)>();
             lock (mSubscriptions)
             {
-                handlers = mSubscriptions.Select(s => (s.GetAction(), s.ThreadOption)).ToList();
-                mSubscriptions.RemoveAll(s => s.GetAction() == null);
+                foreach (var subscription in mSubscriptions.ToList())
+                {
+                    var action = subscription.GetAction();
+                    if (action == null)
+                        mSubscriptions.Remove(subscription);
+                    else
+                        handlers.Add((action, subscription.ThreadOption));
+                }
             }
 
-            foreach (var handler in handlers.Where(h => h.Action != null))
+            foreach (var handler in handlers)
             {
                 if (handler.ThreadOption == ThreadOption.BackgroundThread)
                     ThreadHelper.BackgroundTaskWithExceptionLoggingAsync(() => handler.Action(payload));
