@@ -103,18 +103,22 @@ namespace ToolControlGUI.Shared
         #region Lazy-loaded Properties from mXXXXXXDashboardSerialized
         /// <summary>
         /// Each lazy property deserializes its customization once and caches the list.
-        /// Refresh(list, list) resets the cache to null so the next get re-reads it. Because
+        /// Refresh(list, list) resets the cache to null so the next get re-reads it; both hold
+        /// mCacheLock, so a get never keeps a list read from data that a refresh replaced. Because
         /// GetCustomizedDashboard never returns null, one deserialization per refresh is enough.
         /// </summary>
         private List<CustomDashboardWidget> EmployeeAdminDashboardCustom
         {
             get
             {
-                if (mEmployeeAdminDashboardCustom == null)
+                lock (mCacheLock)
                 {
-                    mEmployeeAdminDashboardCustom = GetCustomizedDashboard(mEmployeeAdminDashboardSerialized);
+                    if (mEmployeeAdminDashboardCustom == null)
+                    {
+                        mEmployeeAdminDashboardCustom = GetCustomizedDashboard(mEmployeeAdminDashboardSerialized, GuiTypes.AdminGui);
+                    }
+                    return mEmployeeAdminDashboardCustom;
                 }
-                return mEmployeeAdminDashboardCustom;
             }
         }
 
@@ -122,11 +126,14 @@ namespace ToolControlGUI.Shared
         {
             get
             {
-                if (mGlobalAdminDashboardCustom == null)
+                lock (mCacheLock)
                 {
-                    mGlobalAdminDashboardCustom = GetCustomizedDashboard(mGlobalAdminDashboardSerialized);
+                    if (mGlobalAdminDashboardCustom == null)
+                    {
+                        mGlobalAdminDashboardCustom = GetCustomizedDashboard(mGlobalAdminDashboardSerialized, GuiTypes.AdminGui);
+                    }
+                    return mGlobalAdminDashboardCustom;
                 }
-                return mGlobalAdminDashboardCustom;
             }
         }
 
@@ -134,11 +141,14 @@ namespace ToolControlGUI.Shared
         {
             get
             {
-                if (mEmployeeToolCribDashboardCustom == null)
+                lock (mCacheLock)
                 {
-                    mEmployeeToolCribDashboardCustom = GetCustomizedDashboard(mEmployeeToolCribDashboardSerialized);
+                    if (mEmployeeToolCribDashboardCustom == null)
+                    {
+                        mEmployeeToolCribDashboardCustom = GetCustomizedDashboard(mEmployeeToolCribDashboardSerialized, GuiTypes.ToolCribGui);
+                    }
+                    return mEmployeeToolCribDashboardCustom;
                 }
-                return mEmployeeToolCribDashboardCustom;
             }
         }
 
@@ -146,11 +156,14 @@ namespace ToolControlGUI.Shared
         {
             get
             {
-                if (mGlobalToolCribDashboardCustom == null)
+                lock (mCacheLock)
                 {
-                    mGlobalToolCribDashboardCustom = GetCustomizedDashboard(mGlobalToolCribDashboardSerialized);
+                    if (mGlobalToolCribDashboardCustom == null)
+                    {
+                        mGlobalToolCribDashboardCustom = GetCustomizedDashboard(mGlobalToolCribDashboardSerialized, GuiTypes.ToolCribGui);
+                    }
+                    return mGlobalToolCribDashboardCustom;
                 }
-                return mGlobalToolCribDashboardCustom;
             }
         }
 
@@ -158,11 +171,14 @@ namespace ToolControlGUI.Shared
         {
             get
             {
-                if (mGlobalPortalDashboardCustom == null)
+                lock (mCacheLock)
                 {
-                    mGlobalPortalDashboardCustom = GetCustomizedDashboard(mGlobalPortalDashboardSerialized);
+                    if (mGlobalPortalDashboardCustom == null)
+                    {
+                        mGlobalPortalDashboardCustom = GetCustomizedDashboard(mGlobalPortalDashboardSerialized, GuiTypes.Portal);
+                    }
+                    return mGlobalPortalDashboardCustom;
                 }
-                return mGlobalPortalDashboardCustom;
             }
         }
         #endregion
@@ -172,6 +188,11 @@ namespace ToolControlGUI.Shared
         /// Ensure that a refresh event can only run once and forces other tasks to wait.
         /// </summary>
         private readonly object mRefreshLock = new object();
+
+        /// <summary>
+        /// Keeps a lazy get from caching the list of a customization that a refresh is replacing.
+        /// </summary>
+        private readonly object mCacheLock = new object();
 
         #region Constructor, Destructor, and Initializer
 
@@ -291,27 +312,30 @@ namespace ToolControlGUI.Shared
         /// </summary>
         private void Refresh(List<WcfCustomization> employeeCustomsList, List<WcfCustomization> locationCustomsList)
         {
-            mEmployeeAdminDashboardSerialized = employeeCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.AdminGuiDashboard);
-            mEmployeeToolCribDashboardSerialized = employeeCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.ToolCribGuiDashboard);
-            mGlobalAdminDashboardSerialized = locationCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.AdminGuiDashboard);
-            mGlobalToolCribDashboardSerialized = locationCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.ToolCribGuiDashboard);
-            mGlobalPortalDashboardSerialized = locationCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.PortalGuiDashboard);
-            // The caches are cleared after the serialized values are replaced, so a later get
-            // deserializes the new data.
-            mEmployeeAdminDashboardCustom = null;
-            mGlobalAdminDashboardCustom = null;
-            mEmployeeToolCribDashboardCustom = null;
-            mGlobalToolCribDashboardCustom = null;
-            mGlobalPortalDashboardCustom = null;
+            lock (mCacheLock)
+            {
+                mEmployeeAdminDashboardSerialized = employeeCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.AdminGuiDashboard);
+                mEmployeeToolCribDashboardSerialized = employeeCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.ToolCribGuiDashboard);
+                mGlobalAdminDashboardSerialized = locationCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.AdminGuiDashboard);
+                mGlobalToolCribDashboardSerialized = locationCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.ToolCribGuiDashboard);
+                mGlobalPortalDashboardSerialized = locationCustomsList?.FirstOrDefault(c => c.CustomizationType == CustomizationTypes.PortalGuiDashboard);
+                // The caches are cleared after the serialized values are replaced, so a later get
+                // deserializes the new data.
+                mEmployeeAdminDashboardCustom = null;
+                mGlobalAdminDashboardCustom = null;
+                mEmployeeToolCribDashboardCustom = null;
+                mGlobalToolCribDashboardCustom = null;
+                mGlobalPortalDashboardCustom = null;
+            }
         }
         #endregion
 
         /// <summary>
         /// Create the list of custom-widgets to display by reading <c>custom.SerializedData</c>. If the
-        /// customization is missing, fails validation or cannot be read, the default widgets of the current
-        /// console are returned.
+        /// customization is missing, fails validation or cannot be read, the default widgets of
+        /// <c>guiType</c>, the console the customization is for, are returned.
         /// </summary>
-        public List<CustomDashboardWidget> GetCustomizedDashboard(WcfCustomization custom)
+        public List<CustomDashboardWidget> GetCustomizedDashboard(WcfCustomization custom, GuiTypes guiType)
         {
             if (custom != null)
             {
@@ -324,9 +348,7 @@ namespace ToolControlGUI.Shared
                     if (validationErrors.Count > 0)
                     {
                         Log.Write(string.Join("\n", validationErrors.Select(e => e.LogInfo())));
-                        // The defaults come from the current console's GuiType, not from the
-                        // customization's own type.
-                        return DefaultDashboardWidgets(mInfo.GuiType);
+                        return DefaultDashboardWidgets(guiType);
                     }
                     return dashboardWidgets;
                 }
@@ -335,7 +357,7 @@ namespace ToolControlGUI.Shared
                     Log.Write(e);
                 }
             }
-            return DefaultDashboardWidgets(mInfo.GuiType);
+            return DefaultDashboardWidgets(guiType);
         }
 
         /// <summary>

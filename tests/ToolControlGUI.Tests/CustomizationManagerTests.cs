@@ -44,6 +44,14 @@ namespace ToolControlGUI.Tests
         }
 
         [Fact]
+        public void AMissingPortalCustomizationGivesThePortalDefaultsOnAnotherConsole()
+        {
+            using (var manager = new CustomizationManager(Info(7)))
+                Assert.Equal(CustomizationManager.DefaultDashboardWidgets(GuiTypes.Portal).Select(w => w.WidgetType),
+                    manager.GetDashboardCustomizationTarget(GuiTypes.Portal, false).Select(w => w.WidgetType));
+        }
+
+        [Fact]
         public void AnUpdateEventRefreshesAndPublishesRefreshed()
         {
             var info = Info(7);
