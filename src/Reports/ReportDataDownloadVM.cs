@@ -234,7 +234,6 @@ namespace ToolControlGUI.Reports
             Log.Write($"Starting download report data from service for Id={mRequest.ReportId}");
 
             List<string[]> result = null;
-            List<string[]> reportData = null;
 
             // Not using xmlstring so produce it here
             if (mRequest.ReportXmlString == null)
@@ -255,12 +254,10 @@ namespace ToolControlGUI.Reports
                         using (var stream = Info.StreamInterface.PullSectionReportData(mRequest, Info.StreamToken))
                         {
                             var receiver = new StreamReceiver(Info.ServiceInfo);
-                            reportData = receiver.ExtractData<List<string[]>>(stream);
+                            result = receiver.ExtractData<List<string[]>>(stream);
                         }
 
                         Log.Write($"Completed download of report data from service for Id={mRequest.ReportId}");
-
-                        result = reportData;
                     }
                     else
                     {
