@@ -33,7 +33,7 @@ namespace ToolControlGUI.Reports
         private readonly AbstractReport mReport;
         private readonly bool mInLocalToolScope;
         private bool mWasLaunched;
-        private bool mExecutedStarted;
+        private bool mExecuteStarted;
         private bool mIsFinished;
         private bool mServiceConnectionFailure;
 
@@ -143,10 +143,10 @@ namespace ToolControlGUI.Reports
         {
             lock (mExecuteStartedLock)
             {
-                if (mExecutedStarted)
+                if (mExecuteStarted)
                     return;
 
-                mExecutedStarted = true;
+                mExecuteStarted = true;
             }
 
             // Reads the local database when the report type allows it. Otherwise the report is
